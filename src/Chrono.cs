@@ -39,11 +39,11 @@ public class Chrono : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Cover mode: 40/60/120 s; Eat mode: 40/60/90 s; any other combination falls back to 120 s.
+	/// FillOne mode: 40/60/120 s; Eat mode: 40/60/90 s; any other combination falls back to 120 s.
 	/// </summary>
 	public float getTotalTime(GameType gametype, Difficulty difficulty)
 	{
-		if(gametype == GameType.Cover)
+		if(gametype == GameType.FillOne)
 		{
 			if(difficulty == Difficulty.easy)
 			{

@@ -345,7 +345,7 @@ public class PlayManager : MonoBehaviour
 	
 	private string getLeaderBoardId(GameType gameType, Difficulty difficulty)
 	{
-		if(gameType == GameType.JCC )
+		if(gameType == GameType.FillOne )
 		{
 
 			if (difficulty == Difficulty.easy)
@@ -385,7 +385,7 @@ public class PlayManager : MonoBehaviour
 		Difficulty difficulty = board.getDifficulty();
 		GameType gameType = board.getGameType();
 		
-		if(gameType == GameType.JCC )
+		if(gameType == GameType.FillOne )
 		{
 			if (difficulty == Difficulty.easy)
 			{

@@ -49,7 +49,7 @@ public class Score : MonoBehaviour
 	public void addScore(GameType gameType, Difficulty difficulty)
 	{
 		int scoreAdd = 0;
-		if(gameType == GameType.JCC )
+		if(gameType == GameType.FillOne )
 		{	 
 			if(difficulty == Difficulty.advanced){ scoreAdd = 200; } 
 			else if(difficulty == Difficulty.medium){ scoreAdd = 100; } 
@@ -87,7 +87,7 @@ public class Score : MonoBehaviour
 	public void addPenalty(GameType gameType, Difficulty difficulty, int penaltyAdd)
 	{
 		int scoreSub = 0;
-		if(gameType == GameType.JCC )
+		if(gameType == GameType.FillOne )
 		{
 			scoreSub = -15; 
 		} 
@@ -106,7 +106,7 @@ public class Score : MonoBehaviour
 	
 	public int getCumutativePenalty(GameType gameType, Difficulty difficulty)
 	{
-		if(gameType == GameType.JCC)
+		if(gameType == GameType.FillOne)
 		{
 			if(difficulty == Difficulty.easy){ return 15; } 
 			return 5;

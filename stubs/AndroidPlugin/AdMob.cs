@@ -1,0 +1,69 @@
+// Stand-in for the Android plugin's AdMob controller and banner (AndroidAdMobController,
+// GoogleMobileAdBanner): no ad service; it keeps what it is given, and a banner only knows whether
+// it is shown.
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum AndroidMonth { JANUARY }
+
+public class GoogleMobileAdBanner
+{
+	public bool ShowOnLoad = true;
+
+	public bool IsVisible { get; private set; }
+
+	public void Show()
+	{
+		IsVisible = true;
+	}
+
+	public void Hide()
+	{
+		IsVisible = false;
+	}
+}
+
+public class AndroidAdMobController : Singleton<AndroidAdMobController>
+{
+	public string unitId { get; private set; }
+	public List<string> keywords { get; } = new List<string>();
+	public GoogleGenger gender { get; private set; }
+	public string birthday { get; private set; }
+	public bool childDirected { get; private set; }
+
+	/// <summary>
+	/// The banner made last, or null before any.
+	/// </summary>
+	public GoogleMobileAdBanner banner { get; private set; }
+
+	public void Init(string adUnitId)
+	{
+		unitId = adUnitId;
+	}
+
+	public void SetGender(GoogleGenger gender)
+	{
+		this.gender = gender;
+	}
+
+	public void AddKeyword(string keyword)
+	{
+		keywords.Add(keyword);
+	}
+
+	public void SetBirthday(int year, AndroidMonth month, int day)
+	{
+		birthday = year + "-" + ((int)month + 1) + "-" + day;
+	}
+
+	public void TagForChildDirectedTreatment(bool tag)
+	{
+		childDirected = tag;
+	}
+
+	public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
+	{
+		banner = new GoogleMobileAdBanner();
+		return banner;
+	}
+}
