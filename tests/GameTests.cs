@@ -207,6 +207,7 @@ public class GameTests
 		scene.run(1.5f);
 		Assert.True(MenuManager.isOpen(scene.menuManager.cheaterUI));
 		Assert.True(MenuManager.isClosed(scene.menuManager.newScoreUI));
+		Assert.False(find("_scoreWidgetGUI").activeInHierarchy);
 		Assert.True(scene.press("cheater_close"));
 		scene.run(1.5f);
 		Assert.True(find("_scoreWidgetGUI").activeInHierarchy);

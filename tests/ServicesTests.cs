@@ -65,6 +65,9 @@ public class ServicesTests
 		scene.press("showScore");
 		scene.run(1.5f);
 		Assert.True(MenuManager.isOpen(scene.menuManager.newScoreUI));
+		Assert.False(find("_scoreWidgetGUI").activeInHierarchy);
+		Assert.True(scene.press("newScore_close"));
+		scene.run(1.5f);
 		Assert.Contains("YOUR_LEADERBOARD_ID_JCC_EASY: best 240", output(() => scene.press("showCurLeaderBoards")));
 	}
 

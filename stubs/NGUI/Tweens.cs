@@ -26,10 +26,14 @@ public abstract class UITweener : MonoBehaviour
 		play(Direction.Reverse);
 	}
 
+	/// <summary>
+	/// The tween moves at once by this frame's delta, so a popup just opened is no longer closed.
+	/// </summary>
 	private void play(Direction direction)
 	{
 		_direction = direction;
 		enabled = true;
+		Update();
 	}
 
 	private void Update()
