@@ -126,10 +126,7 @@ public class GameTests
 		game(scene);
 		solve(scene);
 		solve(scene);
-		Assert.True(scene.press("giveUp_Open"));
-		scene.run(0.5f);
-		Assert.True(scene.press("showScore"));
-		scene.run(1.5f);
+		giveUp(scene);
 		return scene;
 	}
 
@@ -138,7 +135,7 @@ public class GameTests
 	{
 		Scene scene = scoreScreenAfterTwoBoards();
 		Assert.True(find("_scoreWidgetGUI").activeInHierarchy);
-		Assert.False(find("hud").activeInHierarchy && MenuManager.isOpen(scene.menuManager._giveUpGUI));
+		Assert.True(MenuManager.isClosed(scene.menuManager._giveUpGUI));
 		Assert.Equal("Board : 3/3", text("_boardGUI"));
 		Assert.False(scene.press("rightArrow"));
 
@@ -170,10 +167,7 @@ public class GameTests
 		Assert.Equal(first, pieces(scene).Select(p => p.type + "/" + p.color).ToArray());
 
 		solve(scene);
-		scene.press("giveUp_Open");
-		scene.run(0.5f);
-		scene.press("showScore");
-		scene.run(1.5f);
+		giveUp(scene);
 		Assert.True(find("_prevScoreGUI").activeInHierarchy);
 		Assert.Equal("Score : 160", text("_prevScoreGUI"));
 
@@ -190,10 +184,7 @@ public class GameTests
 		game(scene);
 		solve(scene);
 		solve(scene);
-		scene.press("giveUp_Open");
-		scene.run(0.5f);
-		scene.press("showScore");
-		scene.run(1.5f);
+		giveUp(scene);
 		scene.press("replay");
 		scene.run(3.5f);
 		solve(scene);
@@ -201,10 +192,7 @@ public class GameTests
 		solve(scene);
 		// Twenty seconds of game in no time, as when the app was kept in the background.
 		scene.run(20f);
-		scene.press("giveUp_Open");
-		scene.run(0.5f);
-		scene.press("showScore");
-		scene.run(1.5f);
+		giveUp(scene);
 		Assert.True(MenuManager.isOpen(scene.menuManager.cheaterUI));
 		Assert.True(MenuManager.isClosed(scene.menuManager.newScoreUI));
 		Assert.False(find("_scoreWidgetGUI").activeInHierarchy);

@@ -34,10 +34,7 @@ public class LanguageTests
 		game(scene);
 		Assert.Equal("Touchez la seule case vide qu'aucune pièce noire n'attaque.", text("_advicesUI"));
 		Assert.Equal("Difficulté : facile", text("_difficultyUI"));
-		scene.press("giveUp_Open");
-		scene.run(0.5f);
-		scene.press("showScore");
-		scene.run(1.5f);
+		giveUp(scene);
 		Assert.Equal("Plateau : 1/1", text("_boardGUI"));
 		Assert.Equal("Score : 0", text("_scoreSubmitGUI"));
 		Assert.StartsWith("Temps : ", text("_timeGUI"));

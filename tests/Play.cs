@@ -82,6 +82,17 @@ public static class Play
 		scene.run(1.2f);
 	}
 
+	/// <summary>
+	/// Gives up the game in play, on to the score screen (or the popup before it).
+	/// </summary>
+	public static void giveUp(Scene scene)
+	{
+		Assert.True(scene.press("giveUp_Open"));
+		scene.run(0.5f);
+		Assert.True(scene.press("showScore"));
+		scene.run(1.5f);
+	}
+
 	public static GameObject find(string name) => PlayerLoop.gameObjects.First(go => go.name == name);
 	public static string text(string label) => find(label).GetComponent<UILabel>().text;
 

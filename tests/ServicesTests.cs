@@ -48,10 +48,7 @@ public class ServicesTests
 		game(scene);
 		solve(scene);
 		solve(scene);
-		scene.press("giveUp_Open");
-		scene.run(0.5f);
-		scene.press("showScore");
-		scene.run(1.5f);
+		giveUp(scene);
 		Assert.Equal(160, GooglePlayManager.instance.GetLeaderBoard("YOUR_LEADERBOARD_ID_JCC_EASY").GetCurrentPlayerScore(GPBoardTimeSpan.TODAY, GPCollectionType.GLOBAL).score);
 		Assert.True(MenuManager.isClosed(scene.menuManager.newScoreUI));
 
@@ -60,10 +57,7 @@ public class ServicesTests
 		solve(scene);
 		solve(scene);
 		solve(scene);
-		scene.press("giveUp_Open");
-		scene.run(0.5f);
-		scene.press("showScore");
-		scene.run(1.5f);
+		giveUp(scene);
 		Assert.True(MenuManager.isOpen(scene.menuManager.newScoreUI));
 		Assert.False(find("_scoreWidgetGUI").activeInHierarchy);
 		Assert.True(scene.press("newScore_close"));
@@ -98,10 +92,7 @@ public class ServicesTests
 		scene.run(0.5f);
 
 		game(scene);
-		scene.press("giveUp_Open");
-		scene.run(0.5f);
-		scene.press("showScore");
-		scene.run(1.5f);
+		giveUp(scene);
 		Assert.Contains("[Facebook] posted: https://example.com/myapp/?storyID=thelarch | The Larch", output(() => scene.press("postScoreEvent")));
 		Assert.Equal("Positng..", text("statutLbl"));
 	}
