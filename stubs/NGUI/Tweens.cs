@@ -6,7 +6,7 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public float duration = 0.25f;
+	private const float duration = 0.25f;
 	public System.Action onFinished;
 
 	private Direction _direction = Direction.Forward;
