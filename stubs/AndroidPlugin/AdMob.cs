@@ -25,11 +25,11 @@ public class GoogleMobileAdBanner
 
 public class AndroidAdMobController : Singleton<AndroidAdMobController>
 {
-	public string unitId { get; private set; }
-	public List<string> keywords { get; } = new List<string>();
-	public GoogleGenger gender { get; private set; }
-	public string birthday { get; private set; }
-	public bool childDirected { get; private set; }
+	private readonly List<string> _keywords = new List<string>();
+	private string _unitId;
+	private GoogleGenger _gender;
+	private string _birthday;
+	private bool _childDirected;
 
 	/// <summary>
 	/// The banner made last, or null before any.
@@ -38,27 +38,27 @@ public class AndroidAdMobController : Singleton<AndroidAdMobController>
 
 	public void Init(string adUnitId)
 	{
-		unitId = adUnitId;
+		_unitId = adUnitId;
 	}
 
 	public void SetGender(GoogleGenger gender)
 	{
-		this.gender = gender;
+		_gender = gender;
 	}
 
 	public void AddKeyword(string keyword)
 	{
-		keywords.Add(keyword);
+		_keywords.Add(keyword);
 	}
 
 	public void SetBirthday(int year, AndroidMonth month, int day)
 	{
-		birthday = year + "-" + ((int)month + 1) + "-" + day;
+		_birthday = year + "-" + ((int)month + 1) + "-" + day;
 	}
 
 	public void TagForChildDirectedTreatment(bool tag)
 	{
-		childDirected = tag;
+		_childDirected = tag;
 	}
 
 	public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)

@@ -25,11 +25,11 @@ public class UIButtonColor : MonoBehaviour
 {
 	public enum State { Normal, Disabled }
 
-	public State state { get; private set; }
+	private State _state;
 
 	public void SetState(State state, bool immediate)
 	{
-		this.state = state;
+		_state = state;
 	}
 }
 
