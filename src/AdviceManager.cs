@@ -20,8 +20,10 @@ public class AdviceManager : MonoBehaviour {
 			
 			if(adviceTimer <= 0) {
 				adviceTimer =0;
-				if(_succes)
+				if(_succes) {
 					clean();
+					_succes = false;
+				}
 				else
 					showMainAdvice();
 			}
@@ -30,8 +32,7 @@ public class AdviceManager : MonoBehaviour {
 
 	public void init(GameType gameType){
 		_gameType = gameType;
-		// _succes is set only by bravo and reset only here, so after bravo every expiring message
-		// clears the label.
+		// _succes is set by bravo and reset here and when its message expires.
 		_succes = false;
 	}
 	

@@ -627,11 +627,11 @@ public class Board : MonoBehaviour
 				{
 					clearHelp();
 					_boardwinTimer = 0;
-					// Generating the next board also records the finished one and sets the chrono
-					// marker, so unfreezing only after it keeps the round time from counting the
+					// Unfreezing first gives back the time held at the win, so the finished board's
+					// record and the next board's marker, both taken in generateBoard, leave out the
 					// transition.
-					generateBoard();
 					chrono.unfreezeTime();
+					generateBoard();
 				}
 			}
 		}

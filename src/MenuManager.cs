@@ -346,7 +346,7 @@ public class MenuManager : MonoBehaviour {
 	public void connectionError_close() {
 		debugLbl.text = "connectionError_close";
 		close (connectionErrorUI);
-		enableColliders (parametersUI.gameObject, true);
+		enableColliders (parametersUI.gameObject, false);
 		if (isOpen (parametersUI)) {
 			enableColliders (parametersUI.gameObject, true);
 		}

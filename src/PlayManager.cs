@@ -150,6 +150,7 @@ public class PlayManager : MonoBehaviour
 	
 	private void connectAndEvent()
 	{
+		GooglePlayConnection.instance.removeEventListener("connection_result_received", OnConnectionResult);
 		GooglePlayConnection.instance.addEventListener("connection_result_received", OnConnectionResult);
 		GooglePlayConnection.instance.connect();
 	}

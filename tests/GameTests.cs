@@ -118,6 +118,11 @@ public class GameTests
 		Assert.Equal("80", text("_scoreGUI"));
 		Assert.Equal("Board : 2/2", text("_boardGUI"));
 		Assert.True(find("valNoIcon").activeInHierarchy);
+		// The second that shows a solved board counts for neither board: of the 40 s, the first
+		// took 0.3 s and the second the rest.
+		Assert.Equal("Time : 39.7s", text("_timeGUI"));
+		Assert.True(scene.press("leftArrow"));
+		Assert.Equal("Time : 0.3s", text("_timeGUI"));
 	}
 
 	private static Scene scoreScreenAfterTwoBoards()
