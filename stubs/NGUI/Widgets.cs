@@ -25,11 +25,8 @@ public class UIButtonColor : MonoBehaviour
 {
 	public enum State { Normal, Disabled }
 
-	private State _state;
-
 	public void SetState(State state, bool immediate)
 	{
-		_state = state;
 	}
 }
 
