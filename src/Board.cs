@@ -341,9 +341,9 @@ public class Board : MonoBehaviour
 		private void updateScoreBoard()
 		{
 			
-			bool non1 = _curBoard > 1;
+			bool nonFirst = _curBoard > 1;
 			bool nonLast = _curBoard < _nbBoard;
-			scoreMenu.updateArrows(non1, nonLast);
+			scoreMenu.updateArrows(nonFirst, nonLast);
 
 			clearHelp();
 			
@@ -369,7 +369,7 @@ public class Board : MonoBehaviour
 			}
 			else
 			{
-				scoreMenu.hivePrevValidationIcon();
+				scoreMenu.hidePrevValidationIcon();
 			}
 
 			
@@ -847,7 +847,7 @@ public class Board : MonoBehaviour
 				
 				if (menuManager.isblackScreen_open())
 				{
-					scoreMenu.setEbableTimeOverPrevInfos(_sameLevelsMode);
+					scoreMenu.setEnableTimeOverPrevInfos(_sameLevelsMode);
 					scoreMenu.score_Open();
 					menuManager.timeOver_close();
 					_state = BoardState.WaitBSStayTO;
@@ -1065,7 +1065,7 @@ public class Board : MonoBehaviour
 						
 						// The penalty grows with each error on the same board: the first error
 						// costs 0, the second costs one unit, the third two units.
-						int penalty = score.getCumutativePenalty(_gameType, _difficulty);
+						int penalty = score.getCumulativePenalty(_gameType, _difficulty);
 						penalty = penalty * _nbPenaltyRound;
 						_nbPenaltyRound++;
 
@@ -1177,7 +1177,7 @@ public class Board : MonoBehaviour
 						_errorImageTimer = 0;
 						_advice.clean();
 						// The board is won once no black piece is left.
-						if (BoardUtils.idBoardNoPiece(_pieceInfosList,PieceColor.black))
+						if (BoardUtils.isBoardNoPiece(_pieceInfosList,PieceColor.black))
 						{
 							chrono.freezeTime();
 							score.addScore(_gameType, _difficulty);

@@ -168,7 +168,7 @@ public class BoardUtils
 		return false;
 	}
 	
-	public static bool idBoardNoPiece(List<PieceInfos> listPiece, PieceColor color)
+	public static bool isBoardNoPiece(List<PieceInfos> listPiece, PieceColor color)
 	{
 		int nbCell = nbCells*nbCells;
 		for(int i=0;i<nbCell;++i)

@@ -8,7 +8,7 @@ public class FaceBookManager : MonoBehaviour
     public Score score;
     public UILabel statutLbl;
 
-    private bool IsAuntifivated = false;
+    private bool IsAuthenticated = false;
 	
 	// Use this for initialization
     void Awake()
@@ -39,7 +39,7 @@ public class FaceBookManager : MonoBehaviour
 
     void OnAuth()
     {
-        IsAuntifivated = true;
+        IsAuthenticated = true;
         statutLbl.text = "user Login -> true";
     }
 
@@ -78,7 +78,7 @@ public class FaceBookManager : MonoBehaviour
 	public void loginEvent() {
 		// One button toggles: it logs in while not authenticated, otherwise logs out. The flag is
 		// only set once authentication_succeeded or a logged-in init arrives.
-		if(!IsAuntifivated) {
+		if(!IsAuthenticated) {
 			Singleton<SPFacebook>.instance.Login("email,publish_actions");
 			statutLbl.text = "Log in...";
 		} else {
@@ -89,7 +89,7 @@ public class FaceBookManager : MonoBehaviour
 	
 	private void LogOut()
     {
-        IsAuntifivated = false;
+        IsAuthenticated = false;
         Singleton<SPFacebook>.instance.Logout();
     }
 }

@@ -161,14 +161,14 @@ public class GenEat
     /// </summary>
     public static IntVector2 generate(List<EnnemyInfos> listEnnemy, List<PieceInfos> listPiece, Difficulty difficulty, int curBoard)
     {
-        IntVector2 out1 = new IntVector2();
+        IntVector2 whitePiecePos = new IntVector2();
         int nbPieces = 0;
         int cmp = 0;
 
         int nbPiecMin = getNbPieceToAddMin(difficulty);
         while (nbPieces < nbPiecMin && cmp < 200)
         {
-            out1 = generate_aux(listEnnemy, listPiece, difficulty, curBoard);
+            whitePiecePos = generate_aux(listEnnemy, listPiece, difficulty, curBoard);
             nbPieces = BoardUtils.getNbPiece(listPiece, PieceColor.black);
             if (nbPieces < nbPiecMin)
             {
@@ -177,7 +177,7 @@ public class GenEat
             cmp++;
         }
 
-        return out1;
+        return whitePiecePos;
     }
 
 

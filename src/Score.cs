@@ -104,7 +104,7 @@ public class Score : MonoBehaviour
 		updateGUI();
 	}
 	
-	public int getCumutativePenalty(GameType gameType, Difficulty difficulty)
+	public int getCumulativePenalty(GameType gameType, Difficulty difficulty)
 	{
 		if(gameType == GameType.FillOne)
 		{

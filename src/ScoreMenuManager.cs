@@ -195,7 +195,7 @@ public class ScoreMenuManager : MonoBehaviour {
 		valPrevNoIcon.gameObject.SetActive(invalid);
 	}
 
-	public void hivePrevValidationIcon ()
+	public void hidePrevValidationIcon ()
 	{
 		valPrevYesIcon.gameObject.SetActive(false);
 		valPrevNoIcon.gameObject.SetActive(false);
@@ -240,9 +240,9 @@ public class ScoreMenuManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The previous-result validity icons are not touched here; hivePrevValidationIcon hides them.
+	/// The previous-result validity icons are not touched here; hidePrevValidationIcon hides them.
 	/// </summary>
-	public void setEbableTimeOverPrevInfos(bool enable)
+	public void setEnableTimeOverPrevInfos(bool enable)
 	{		
 		_prevPlayerGUI.gameObject.SetActive(enable);
 		_prevTimeGUI.gameObject.SetActive(enable);

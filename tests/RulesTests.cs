@@ -143,9 +143,9 @@ public class RulesTests
 			gain(() => score.addScoreMini(GameType.Eat, Difficulty.medium)),
 			gain(() => score.addScoreMini(GameType.Eat, Difficulty.advanced)) });
 
-		Assert.Equal(15, score.getCumutativePenalty(GameType.FillOne, Difficulty.easy));
-		Assert.Equal(5, score.getCumutativePenalty(GameType.FillOne, Difficulty.advanced));
-		Assert.Equal(0, score.getCumutativePenalty(GameType.Eat, Difficulty.easy));
+		Assert.Equal(15, score.getCumulativePenalty(GameType.FillOne, Difficulty.easy));
+		Assert.Equal(5, score.getCumulativePenalty(GameType.FillOne, Difficulty.advanced));
+		Assert.Equal(0, score.getCumulativePenalty(GameType.Eat, Difficulty.easy));
 		score.init();
 		score.addScore(GameType.FillOne, Difficulty.advanced);
 		score.addPenalty(GameType.FillOne, Difficulty.advanced, 5);
