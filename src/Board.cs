@@ -348,7 +348,6 @@ public class Board : MonoBehaviour
 			clearHelp();
 			
 			float time = 0;
-			int nbErrors = 0;
 			bool succeed = false;
 			int points = 0;
 			_boardRecorder.getPieceInfos(_pieceInfosList,_curBoard);
@@ -896,7 +895,7 @@ public class Board : MonoBehaviour
 			// if (_state == BoardState.Playing) then:
 
 
-			updateHelpers((float)Time.deltaTime);
+			updateHelpers(Time.deltaTime);
 
 			//handle menu 
 			if (Input.GetKey(KeyCode.Escape))
@@ -969,8 +968,7 @@ public class Board : MonoBehaviour
 			
 			float scaleFactor = 0.5f;
 			gameObject.transform.localScale = new Vector3 (scaleFactor,scaleFactor,scaleFactor);
-			Vector3 newPos;
-			newPos = new Vector3();
+			Vector3 newPos = new Vector3();
 			newPos.x = _conerPosScore.x + scaleFactor*0.5f - _margin*0.5f;
 			newPos.y = _conerPosScore.y + scaleFactor*0.5f - _margin*0.5f;
 			
@@ -1005,8 +1003,7 @@ public class Board : MonoBehaviour
 			}
 			
 			gameObject.transform.localScale = new Vector3 (1.0f,1.0f,1.0f);
-			Vector3 newPos;
-			newPos = new Vector3();
+			Vector3 newPos = new Vector3();
 			newPos.x = _conerPos.x + 0.5f - _margin;
 			newPos.y = _conerPos.y + 0.5f - _margin;
 

@@ -101,9 +101,7 @@ public class Chrono : MonoBehaviour
 		int minutes = seconds / 60;
 		seconds = seconds % 60;
 		
-		string res = String.Format("{0:00}:{1:00}", minutes, seconds);
-		
-		return res;
+		return String.Format("{0:00}:{1:00}", minutes, seconds);
 	}
 	
 	private float getCurTime()
@@ -154,8 +152,7 @@ public class Chrono : MonoBehaviour
 	
 	public float getTimeElapsedFromMarker()
 	{
-		float timeElapse = _timeMarker - getCurTime();
-		return timeElapse;
+		return _timeMarker - getCurTime();
 	}
 	
 	void Update()

@@ -166,8 +166,7 @@ public class EnnemyGenerator
 	
 	public static bool isEnnemy(IntVector2 gridPos, List<EnnemyInfos> listEnnemy)
 	{
-		bool res = true;
-		return (listEnnemy[BoardUtils.getArrayCoord(gridPos)].enabled == res);
+		return listEnnemy[BoardUtils.getArrayCoord(gridPos)].enabled;
 	}
 	
 	/// <summary>
@@ -257,13 +256,13 @@ public class EnnemyGenerator
 		{
 			// Per-axis step of +1 or -1 toward the attacker; assumes a true diagonal so x distance
 			// equals y distance.
-			int signX = (int)Mathf.Sign((float)coord2.x-(float)coord1.x);
-			int signY = (int)Mathf.Sign((float)(coord2.y-coord1.y));
+			int signX = (int)Mathf.Sign(coord2.x-coord1.x);
+			int signY = (int)Mathf.Sign(coord2.y-coord1.y);
 			
 			int startX = coord1.x+signX;
 			int startY = coord1.y+signY;
 			
-			int end = (int)Mathf.Abs((float)coord1.x-(float)coord2.x)-1;
+			int end = Mathf.Abs(coord1.x-coord2.x)-1;
 			
 			for(int i=0;i<end;++i)
 			{

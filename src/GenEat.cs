@@ -13,7 +13,6 @@ public class GenEat
         int index;
         // Caps the walk at 1000 steps, whether or not enough pieces were placed.
         int cmp = 0;			// to avoid infinite loops
-        int nbMove;
         int nbCell = 0;
         int rand = 0;
         RandomPiece rpieceBlack = new RandomPiece();
@@ -40,7 +39,6 @@ public class GenEat
         while (nbPieceAdded < nbMaxPiecesToAdd && cmp < 1000)
         {
             cmp++;
-            nbMove = 0;
             rand = Random.Range(0, 2);
             // A black piece is only added after at least nbNoChaingtoDo empty steps, and then on a
             // 1 in 2 draw. Easy needs 0 empty steps, medium 1, advanced 3.
@@ -233,8 +231,7 @@ public class GenEat
     private static bool isPieceProtectFriends(IntVector2 gridPos, PieceType type, PieceColor color, List<PieceInfos> listPiece)
     {
 
-        List<IntVector2> toMove = new List<IntVector2>();
-        toMove = EnnemyGet.getEnnemy(gridPos, type, listPiece, color);	//toon move empty place near this piece
+        List<IntVector2> toMove = EnnemyGet.getEnnemy(gridPos, type, listPiece, color);	//toon move empty place near this piece
         int nbCell = toMove.ToArray().GetLength(0);
 
         for (int a = 0; a < nbCell; a++)
@@ -252,8 +249,7 @@ public class GenEat
     private static bool isPieceProtectUnprotectedFriends(IntVector2 gridPos, PieceType type, PieceColor color, List<PieceInfos> listPiece, List<EnnemyInfos> listEnnemy)
     {
 
-        List<IntVector2> toMove = new List<IntVector2>();
-        toMove = EnnemyGet.getEnnemy(gridPos, type, listPiece, color);	//toon move empty place near this piece
+        List<IntVector2> toMove = EnnemyGet.getEnnemy(gridPos, type, listPiece, color);	//toon move empty place near this piece
         int nbCell = toMove.ToArray().GetLength(0);
 
         for (int a = 0; a < nbCell; a++)
@@ -285,8 +281,7 @@ public class GenEat
                 toMove.Add(toMove2[a]);
             }
         }
-        nbCell = toMove.ToArray().GetLength(0);
-        return nbCell;
+        return toMove.ToArray().GetLength(0);
     }
 
     /// <summary>

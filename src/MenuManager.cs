@@ -432,11 +432,7 @@ public class MenuManager : MonoBehaviour {
 	/// </summary>
 	public static bool isClosed(UIWidget widget) {
 		TweenAlpha tweenA = (TweenAlpha) widget.gameObject.GetComponent("TweenAlpha");
-		bool out1 = false;
-		if (tweenA.value <= 0 || !widget.gameObject.activeInHierarchy) {
-			out1 = true;
-		}
-		return out1;
+		return tweenA.value <= 0 || !widget.gameObject.activeInHierarchy;
 	}
 	
 	/// <summary>
@@ -444,11 +440,7 @@ public class MenuManager : MonoBehaviour {
 	/// </summary>
 	public static bool isOpen(UIWidget widget) {
 		TweenAlpha tweenA = (TweenAlpha) widget.gameObject.GetComponent("TweenAlpha");
-		bool out1 = false;
-		if (tweenA.value >= 1) {
-			out1 = true;
-		}
-		return out1;
+		return tweenA.value >= 1;
 	}
 	
 	

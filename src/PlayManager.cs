@@ -105,8 +105,7 @@ public class PlayManager : MonoBehaviour
 		{
 			GPScore curScore = ld.GetCurrentPlayerScore(GPBoardTimeSpan.TODAY, GPCollectionType.GLOBAL);
 			if(curScore == null){ return 0; } 
-			int scr = curScore.score;
-			return scr;
+			return curScore.score;
 		}
 		return -1;
 	}

@@ -121,8 +121,7 @@ public class RandomPiece
     
 	public PieceType getRandomRealisticPiece(bool noPawn)
 	{
-		PieceType type = getRandomFromAvalable(noPawn);
-		return type;
+		return getRandomFromAvalable(noPawn);
 	}
 	
 	
