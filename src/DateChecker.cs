@@ -17,8 +17,7 @@ public class DateChecker
 	
     public void init()
     {
-        // Ticks are 100 ns, so dividing by 10000 gives milliseconds.
-        _dateTimeStart = DateTime.Now.Ticks/10000;
+        _dateTimeStart = DateTime.Now.Ticks/TimeSpan.TicksPerMillisecond;
         _appTimeStart = Time.time;
         _dateTimeEnd = 0;
         _appTimeEnd = 0;
@@ -28,7 +27,7 @@ public class DateChecker
 
     public void stop()
     {
-        _dateTimeEnd = DateTime.Now.Ticks/10000;
+        _dateTimeEnd = DateTime.Now.Ticks/TimeSpan.TicksPerMillisecond;
         _appTimeEnd = Time.time;
         Debug.Log("date stop "+_dateTimeEnd);
     }

@@ -233,7 +233,7 @@ public class PlayManager : MonoBehaviour
 			menuManager.beginConnect_close();
 		}
 		
-		PlayerPrefs.SetInt("google_connected", 1);
+		PlayerPrefs.SetInt(KeyPref.GoogleConnected, 1);
 		if(_message == GPActionMessage.LoadLeaderBoard)
 		{
 			_message = GPActionMessage.None;
@@ -256,7 +256,7 @@ public class PlayManager : MonoBehaviour
 		connectionStatut.text = "disconection :ok";
 		userLblUI.text = string.Empty;
 		setStatutLblOffline();
-		PlayerPrefs.SetInt("google_connected", 0);
+		PlayerPrefs.SetInt(KeyPref.GoogleConnected, 0);
 	}
 	
 	private void OnConnectionResult(CEvent e) 
