@@ -1,6 +1,7 @@
 // Stand-in for the Android plugin's event dispatcher and singletons (CEvent, EventDispatcher,
-// Singleton<T>): listeners take the delegates that src/Board.2.cs declares. A singleton starts anew
-// with each scene the engine stand-in loads, as the plugin does with each start of the app.
+// Singleton<T>): listeners take the delegates that src/BoardStateAndEventHandlers.cs declares. A
+// singleton starts anew with each scene the engine stand-in loads, as the plugin does with each
+// start of the app.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

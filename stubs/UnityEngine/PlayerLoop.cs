@@ -46,8 +46,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame: the answers that came, Start for the scripts that haven't started, then Update and LateUpdate. The
-		/// delta is capped at 1/3 s, as Unity caps it.
+		/// One frame: the answers that came, Start for the scripts that haven't started, then Update
+		/// and LateUpdate. The delta is capped at 1/3 s, as Unity caps it.
 		/// </summary>
 		public static void step(float deltaTime)
 		{
